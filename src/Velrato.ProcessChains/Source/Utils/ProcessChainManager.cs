@@ -22,9 +22,9 @@ namespace Utils
         {
             foreach (var current in m_processChains)
             {
-                var step = (ProcessStep<TToHandle>) current;
+                var step = current as ProcessStep<TToHandle>;
 
-                if (o != null && step.CanProcess(o))
+                if (o != null && step != null && step.CanProcess(o))
                 {
                     return step.Process(o);
                 }

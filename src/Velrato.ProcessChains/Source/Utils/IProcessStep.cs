@@ -1,0 +1,11 @@
+namespace Utils
+{
+    public interface IProcessStep
+    {
+        bool CanProcessItem(object o);
+
+        void ProcessItem(object o);
+
+        IProcessStep GetNextStep();
+    }
+}
