@@ -19,12 +19,12 @@ namespace Utils
         {
             Check.AssertException(CanProcess(toProcess), "cannot process the given object");
 
-            var step1 = OnProcess(toProcess);
+            var result = OnProcess(toProcess);
 
             if (NextStep == null)
-                return step1;
+                return result;
             else
-                return NextStep.Process(step1);
+                return NextStep.Process(result);
         }
 
         protected virtual TSource OnProcess(TSource toProcess)
