@@ -45,18 +45,18 @@ namespace Velrato.ProcessChains
             // resolving all process steps within a chain manager
             foreach (var current in chains)
             {
-                var tmp = current;
+                var step = current;
 
-                while (tmp != null)
+                while (step != null)
                 {
                     var engine = engineLocator.GetLocalEngine();
 
                     var rq = new ResolveDependenciesRequest();
-                    rq.ResolveMyReferences = tmp;
+                    rq.ResolveMyReferences = step;
                     
                     engine.Process(rq);
 
-                    tmp = tmp.GetNextStep();
+                    step = step.GetNextStep();
                 }
             }
 
